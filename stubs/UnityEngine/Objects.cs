@@ -161,10 +161,17 @@ public class Transform : Component {
         localRotation *= Quaternion.AngleAxis(angle, axis).q;
     }
 
-    // along the object's own axes
-    public void Translate(float x, float y, float z) {
-        localPosition += N.Vector3.Transform(new N.Vector3(x, y, z), localRotation);
+    // along the object's own axes, or the world's
+    public void Translate(float x, float y, float z, Space relativeTo = Space.Self) {
+        N.Vector3 move = new N.Vector3(x, y, z);
+        if (relativeTo == Space.World) {
+            position = new Vector3(WorldPosition + move);
+        } else {
+            localPosition += N.Vector3.Transform(move, localRotation);
+        }
     }
 }
+
+public enum Space { World, Self }
 
 public class HideInInspector : Attribute { }

@@ -73,7 +73,7 @@ public class RoadSpawner : MonoBehaviour
         // making regular trees move opposite of the forward direction to simulate driving forward
         foreach (GameObject Tree in TreePool) {
             if (Tree.activeInHierarchy) {
-                Tree.transform.Translate(0, 0, -DrivingSpeed * SpawnDistance * Time.deltaTime);
+                Tree.transform.Translate(0, 0, -DrivingSpeed * SpawnDistance * Time.deltaTime, Space.World);
                 if (Tree.transform.position.z <= 0) {
                     Tree.SetActive(false);
                 }
@@ -81,7 +81,7 @@ public class RoadSpawner : MonoBehaviour
         }
         // do the same for the sign chance
         if (CurrentSign != null) {
-            CurrentSign.transform.Translate(0, 0, -DrivingSpeed * SpawnDistance * Time.deltaTime);
+            CurrentSign.transform.Translate(0, 0, -DrivingSpeed * SpawnDistance * Time.deltaTime, Space.World);
             if (CurrentSign.transform.position.z <= 0) {
                 Destroy(CurrentSign);
             }
