@@ -32,7 +32,6 @@ public class Object {
         obj.destroyed = true;
         if (obj is GameObject gameObject) {
             Engine.Objects.Remove(gameObject);
-            gameObject.transform.parent = null;
             foreach (Component component in gameObject.components) {
                 component.destroyed = true;
             }
