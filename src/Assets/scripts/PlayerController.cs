@@ -63,9 +63,7 @@ public class PlayerController : MonoBehaviour
         // X rotation with limiting angle
         if (Mathf.Abs(Input.GetAxis("Mouse X")) >= MouseDead) {
             xRot = Input.GetAxis("Mouse X") * LookSpeed * Time.deltaTime;
-            var yRotRef = transform.rotation;
-            var angles = yRotRef.eulerAngles;
-            if (angles.y + xRot >= YRotateLimit) {
+            if (transform.rotation.eulerAngles.y + xRot >= YRotateLimit) {
                 if ((transform.rotation.eulerAngles.y + xRot) <= (360 - YRotateLimit)) {
                     xRot = 0;
                 }
