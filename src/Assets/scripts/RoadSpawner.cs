@@ -54,8 +54,7 @@ public class RoadSpawner : MonoBehaviour
         roadRend.material.mainTextureOffset += new Vector2(0, -DrivingSpeed * Time.deltaTime);
         //tree spawning if the spawner rolls high enough
         if (Random.Range(0, 100) <= treeSpawnIntensity) {
-            float distanceToRoad = 0;
-            distanceToRoad = Random.Range(RoadZoneWidth / 2, TreeSpawnAreaWidth / 2);
+            float distanceToRoad = Random.Range(RoadZoneWidth / 2, TreeSpawnAreaWidth / 2);
             if (Random.Range(0,2) == 0) {
                 distanceToRoad *= -1f;
             }
