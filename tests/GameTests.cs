@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job, each through the example's scenes and commands, then the rules the jobs rest on.
+// One test for each thing the game does, each through the example's scenes and commands, then the rules they rest on.
 public class GameTests {
     private const string AfterIntro = "wait 28.5";
 
